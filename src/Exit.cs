@@ -1,0 +1,35 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Exit : MonoBehaviour
+{
+    public Animator transition;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void Escape()
+    {
+        StartCoroutine(TransitionLoadScene());
+    }
+
+    /// <summary>
+    /// Waits one second so the transition animation plays before the application quits.
+    /// </summary>
+    IEnumerator TransitionLoadScene()
+    {
+        // Application.Quit does nothing in the editor.
+        transition.SetTrigger("Start");
+        yield return new WaitForSeconds(1f);
+        Application.Quit();
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Reports each frame whether something on detectLayer lies within detectDistance on each side.
+/// </summary>
+public class RayCastDetector : MonoBehaviour
+{
+    public LayerMask detectLayer;
+
+    public BoxCollider2D boxCollider2d;
+
+    public GameObject center;
+    public float detectDistance;
+
+    public bool upDetect;
+    public bool downDetect;
+    public bool leftDetect;
+    public bool rightDetect;
+
+    private void Start()
+    {
+       
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        Detect();
+    }
+
+    private void Detect ()
+    {
+
+        // The box cast uses the collider's size and starts at the transform's position, ignoring
+        // the collider offset.
+        downDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.down, detectDistance, (int)detectLayer);
+
+        upDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.up, detectDistance, (int)detectLayer);
+
+        leftDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.left, detectDistance, (int)detectLayer);
+
+        rightDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.right, detectDistance, (int)detectLayer);
+    }
+}
