@@ -65,8 +65,6 @@ public class PlayerController : MonoBehaviour
         //Mov del player
         if (horizontal != 0 && vertical != 0)
         {
-            // Walk is set only for diagonal input, yet cleared only when both axes are zero.
-            anim.SetBool("Walk", true);
             horizontal *= moveLimiter;
             vertical *= moveLimiter;
         }
@@ -75,6 +73,10 @@ public class PlayerController : MonoBehaviour
         if (horizontal == 0 & vertical == 0)
         {
             anim.SetBool("Walk", false);
+        }
+        else
+        {
+            anim.SetBool("Walk", true);
         }
 
         Vector3 scl = transform.localScale; 

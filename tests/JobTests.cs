@@ -25,6 +25,20 @@ public class JobTests
     }
 
     [Fact]
+    public void WalkMovesFacesAndAnimates()
+    {
+        Play("RightArrow 10");
+        Assert.Equal(0.9f, Player.transform.position.x, 4);
+        Assert.True(Parameter("Player", "Walk"));
+        Play("UpArrow LeftArrow");
+        Vector2 velocity = Player.GetComponent<Rigidbody2D>().velocity;
+        Assert.Equal((-3.5f, 3.5f), (velocity.x, velocity.y));
+        Assert.Equal(-1f, Player.transform.localScale.x);
+        Play("1");
+        Assert.False(Parameter("Player", "Walk"));
+    }
+
+    [Fact]
     public void HitCostsALifeAndBlinksWhileImmune()
     {
         Play("UpArrow 40");
