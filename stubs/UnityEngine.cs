@@ -265,7 +265,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static readonly List<GameObject> objects = new List<GameObject>();
-        public static int frameCount;
+        internal static int frameCount;
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         private static readonly List<(MonoBehaviour owner, IEnumerator routine, float resumeAt)> coroutines = new List<(MonoBehaviour, IEnumerator, float)>();
         private static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
