@@ -48,6 +48,7 @@ public class Enemy2 : MonoBehaviour
         // Movement only runs once a sound has been heard; before that actualSnd is null.
         if (actualSnd != null)
         {
+            MoveSet(actualSnd);
             Movement(actualSnd);
         }
     }
@@ -67,16 +68,18 @@ public class Enemy2 : MonoBehaviour
         }
     }
     /// <summary>
-    /// horDir and verDir hold the sign toward the target, sampled once when the sound is touched,
-    /// not each step.
+    /// horDir and verDir hold the sign toward the target, sampled when the sound is touched and
+    /// again each physics step.
     /// </summary>
     private void MoveSet (Transform target)
     {
         Vector3 scl = transform.localScale;
+        // Within one step of the target on an axis counts as aligned, so it is not overshot.
+        float step = spd * Time.deltaTime;
 
         //HORIZONTAL
         //MOVERSE HACIA LA DERECHA
-        if (target.transform.position.x > transform.position.x)
+        if (target.transform.position.x > transform.position.x + step)
         {
             horDir = 1;
             hor = cmp_ry_dtcr.rightDetect;
@@ -84,7 +87,7 @@ public class Enemy2 : MonoBehaviour
             this.transform.localScale = scl;
         }
         //MOVERSE HACIA LA Izquierda
-        else if (target.transform.position.x < transform.position.x)
+        else if (target.transform.position.x < transform.position.x - step)
         {
             horDir = -1;
             hor = cmp_ry_dtcr.leftDetect;
@@ -101,13 +104,13 @@ public class Enemy2 : MonoBehaviour
 
         //VERTICAL
         //MOVERSE HACIA ARRIBA
-        if (target.transform.position.y > transform.position.y)
+        if (target.transform.position.y > transform.position.y + step)
         {
             verDir = 1;
             ver = cmp_ry_dtcr.upDetect;
         }
         //MOVERSE HACIA ABAJO
-        else if (target.transform.position.y < transform.position.y)
+        else if (target.transform.position.y < transform.position.y - step)
         {
             verDir = -1;
             ver = cmp_ry_dtcr.downDetect;
@@ -128,9 +131,9 @@ public class Enemy2 : MonoBehaviour
         }
         else if (target.position.x - transform.position.x == 1 && ver && hor) vertical = cmp_mov.ChangeDir(vertical);
 
-        // Picks which side's hit flag to test from the sign of horizontal, then swaps the travel
-        // axis while that side is hit.
-        if (horizontal > 0) actualAxe = hor;
+        // Picks which side's hit flag to test from the travel axis, then swaps the travel axis
+        // while that side is hit.
+        if (direction.x != 0) actualAxe = hor;
         else actualAxe = ver;
 
         if (actualAxe) direction = cmp_mov.ChangeAxe(direction);

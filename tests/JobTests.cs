@@ -236,7 +236,10 @@ public class JobTests
     {
         Find("Wall").transform.position = new Vector3(8.8f, 0, 0);
         Play("RightArrow 20", "DownArrow 20", "RightArrow 51", "Space", "10");
-        Vector3 hunter = Find("Hunter").transform.position;
-        Assert.True(hunter.x < 10 && hunter.y < 0);
+        Transform hunter = Find("Hunter").transform;
+        Assert.True(hunter.position.x == 10 && hunter.position.y < 0);
+        // The sound is off both axes: the hunter turns at its row and reaches it.
+        Play("100");
+        Assert.True(Vector2.Distance(hunter.position, Find("Sound").transform.position) < 1);
     }
 }
