@@ -49,7 +49,8 @@ public class PatronFollower : MonoBehaviour
             }
         }
 
-        else
+        // A single point has nowhere to ping-pong to, so the marker stays on it.
+        else if (arrayPositions.Length > 1)
         {
             if (toBack)
             {
@@ -60,8 +61,7 @@ public class PatronFollower : MonoBehaviour
                 else
                 {
                     toBack = false;
-                    // Reversing at an end steps one point inward; with a single point this moves
-                    // out of range.
+                    // Reversing at an end steps one point inward.
                     indexPoint++;
                     MovePoint();
                 }
