@@ -33,12 +33,12 @@ public class RayCastDetector : MonoBehaviour
 
         // The box cast uses the collider's size and starts at the transform's position, ignoring
         // the collider offset.
-        downDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.down, detectDistance, (int)detectLayer);
+        downDetect = Physics2D.BoxCast(transform.position, boxCollider2d.size, 0f, Vector2.down, detectDistance, detectLayer);
 
-        upDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.up, detectDistance, (int)detectLayer);
+        upDetect = Physics2D.BoxCast(transform.position, boxCollider2d.size, 0f, Vector2.up, detectDistance, detectLayer);
 
-        leftDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.left, detectDistance, (int)detectLayer);
+        leftDetect = Physics2D.BoxCast(transform.position, boxCollider2d.size, 0f, Vector2.left, detectDistance, detectLayer);
 
-        rightDetect = Physics2D.BoxCast(transform.position, new Vector2(boxCollider2d.size.x, boxCollider2d.size.y), 0f, Vector2.right, detectDistance, (int)detectLayer);
+        rightDetect = Physics2D.BoxCast(transform.position, boxCollider2d.size, 0f, Vector2.right, detectDistance, detectLayer);
     }
 }
