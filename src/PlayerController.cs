@@ -48,7 +48,7 @@ public class PlayerController : MonoBehaviour
     {
         Inputs();
 
-        MovementAndJump();
+        Movement();
 
         Inmunity();
 
@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
         vertical = Input.GetAxisRaw("Vertical");
     }
 
-    private void MovementAndJump()
+    private void Movement()
     {
         //Mov del player
         if (horizontal != 0 && vertical != 0)
