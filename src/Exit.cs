@@ -19,13 +19,13 @@ public class Exit : MonoBehaviour
 
     public void Escape()
     {
-        StartCoroutine(TransitionLoadScene());
+        StartCoroutine(TransitionQuit());
     }
 
     /// <summary>
     /// Waits one second so the transition animation plays before the application quits.
     /// </summary>
-    IEnumerator TransitionLoadScene()
+    IEnumerator TransitionQuit()
     {
         // Application.Quit does nothing in the editor.
         transition.SetTrigger("Start");
