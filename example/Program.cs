@@ -110,7 +110,7 @@ public static class Stage
         sound.soundKey = KeyCode.Space;
         sound.soundObj = soundObj;
         sound.batteryObjArray = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < sound.batteryObjArray.Length; i++)
         {
             sound.batteryObjArray[i] = Make($"Battery{i + 1}", i - 9, 6, solid: false);
             sound.batteryObjArray[i].SetActive(false);
