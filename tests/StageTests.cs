@@ -4,11 +4,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of JOBS.md, each on the stage that the start builds and played from its key lines.
+/// What the game offers, each on the stage that the start builds and played from its key lines.
 /// </summary>
-public class JobTests
+public class StageTests
 {
-    public JobTests() => Stage.Load("Stage1");
+    public StageTests() => Stage.Load("Stage1");
 
     private static PlayerController Player => Find("Player").GetComponent<PlayerController>();
 
